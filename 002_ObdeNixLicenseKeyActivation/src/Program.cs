@@ -13,7 +13,14 @@ namespace ObdeNix.LicenseKey.Activation
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new MainForm(args));
+            try
+            {
+                Application.Run(new MainForm(args));
+            }
+            catch (ObjectDisposedException)
+            {
+                // Under Mono a form that closes itself while it loads throws here; it has closed.
+            }
         }
     }
 }
