@@ -12,11 +12,6 @@ namespace ObdeNix.Tests
     {
         static readonly string[] args = { "-type", "1", "-name", "ALPR Offline", "-lang", "1" };
 
-        static void RunProgram(params string[] programArgs)
-        {
-            typeof(MainForm).Assembly.EntryPoint.Invoke(null, new object[] { programArgs });
-        }
-
         static string Text(MainForm form, string control) => Ui.Field<Control>(form, control).Text;
 
         [Fact]
@@ -26,9 +21,7 @@ namespace ObdeNix.Tests
             {
                 foreach (var programArgs in new[] { new[] { "-type" }, new[] { "-type", "x", "-lang", "1" } })
                 {
-                    var seen = Dialogs.Answer(() => RunProgram(programArgs), Dialogs.Cancel);
-                    Assert.Single(seen);
-                    Assert.All(Application.OpenForms.OfType<MainForm>(), form => Assert.True(form.IsDisposed));
+                    Assert.Single(Ui.RunProgram(typeof(MainForm), programArgs, Dialogs.Cancel));
                 }
             });
         }

@@ -1,6 +1,7 @@
 using ObdeNix.ALPR.Interface;
 using ObdeNix.ALPR.UserControls.Base;
 using ObdeNix.ALPR.UserControls.ViewModels.ALPR;
+using ObdeNix.ALPR.UserControls.ViewModels.Common;
 using ObdeNix.ALPR.UserControls.ViewModels.Playback;
 using ObdeNix.ALPR.UserControls.ViewModels.Setting;
 using System;
@@ -39,6 +40,26 @@ namespace ObdeNix.Tests
                 done.Wait();
             }
             if (error != null) throw new Exception(error.Message, error);
+        }
+
+        /// <summary>
+        /// Runs a program until it ends, on a thread of its own (the quit message it leaves behind
+        /// would end the next dialog of the shared UI thread), and answers its dialogs.
+        /// </summary>
+        public static List<string> RunProgram(Type form, string[] args, params Action<Form>[] answers)
+        {
+            Exception error = null;
+            List<string> seen = null;
+            var thread = new Thread(() =>
+            {
+                try { seen = Dialogs.Answer(() => form.Assembly.EntryPoint.Invoke(null, new object[] { args }), answers); }
+                catch (Exception ex) { error = ex; }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            if (error != null) throw new Exception(error.Message, error);
+            return seen;
         }
 
         public static T Field<T>(object target, string name)
@@ -135,9 +156,15 @@ namespace ObdeNix.Tests
         /// <summary>
         /// A client window built past its licence check, which refuses here: the construction runs as a
         /// user's does, then the steps after the check run as MainForm's InitializeAll orders them.
+        /// The windows of earlier tests are disposed first, and the view models build new views.
         /// </summary>
         public static MainForm CreateBehindLicenceCheck(params string[] args)
         {
+            foreach (Form open in Application.OpenForms.Cast<Form>().ToList()) open.Dispose();
+            foreach (object viewModel in new object[] { ALPRViewModel.Instance, PlaybackViewModel.Instance })
+            {
+                typeof(MainViewModel).GetField("_view", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(viewModel, null);
+            }
             var form = new MainForm(args);
             TakeActivationWindows();
             form.Load -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), form,
@@ -150,14 +177,9 @@ namespace ObdeNix.Tests
             return form;
         }
 
-        /// <summary>
-        /// Disposes the window but keeps the view models' views, which live on.
-        /// </summary>
-        public static void Dispose(Form form)
+        public static void PressKey(Form form, Keys keyData)
         {
-            ALPRViewModel.Instance.GetViewUserControl().Parent = null;
-            PlaybackViewModel.Instance.GetViewUserControl().Parent = null;
-            form.Dispose();
+            Ui.Call(form, "ProcessCmdKey", new Message(), keyData);
         }
     }
 }

@@ -189,21 +189,25 @@ namespace ObdeNix.ALPR.UserControls.Base
         {
             using (var dialog = new FolderBrowserDialog())
             {
-                if (dialog.ShowDialog() != DialogResult.OK)
+                if (dialog.ShowDialog() == DialogResult.OK)
                 {
-                    return;
+                    SyncConfig(dialog.SelectedPath);
                 }
-                foreach (string fileName in new[] { AppSettingViewModel.FileName, UserAndSecuritySettingViewModel.FileName })
-                {
-                    string source = Path.Combine(dialog.SelectedPath, fileName);
-                    if (File.Exists(source))
-                    {
-                        File.Copy(source, Path.Combine(AppPath, fileName), true);
-                    }
-                }
-                InitializeAll();
-                WriteLog("Settings loaded from " + dialog.SelectedPath);
             }
+        }
+
+        public static void SyncConfig(string folder)
+        {
+            foreach (string fileName in new[] { AppSettingViewModel.FileName, UserAndSecuritySettingViewModel.FileName })
+            {
+                string source = Path.Combine(folder, fileName);
+                if (File.Exists(source))
+                {
+                    File.Copy(source, Path.Combine(AppPath, fileName), true);
+                }
+            }
+            InitializeAll();
+            WriteLog("Settings loaded from " + folder);
         }
         #endregion
     }
