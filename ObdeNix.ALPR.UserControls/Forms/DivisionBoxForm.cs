@@ -23,7 +23,7 @@ namespace ObdeNix.ALPR.UserControls.Forms
             AutoSizeMode = AutoSizeMode.GrowAndShrink;
             BackColor = StyleManager.CurrentStyle.NavBgColor;
 
-            var panel = new FlowLayoutPanel { AutoSize = true, Padding = new Padding(3) };
+            var panel = new FlowLayoutPanel { AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Padding = new Padding(3) };
             foreach (DIVISION_ENUM item in Enum.GetValues(typeof(DIVISION_ENUM)))
             {
                 var button = new DivisionButton { Division = item, IsShowText = true, Size = new Size(50, 33) };

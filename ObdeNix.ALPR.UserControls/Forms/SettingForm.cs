@@ -16,13 +16,14 @@ namespace ObdeNix.ALPR.UserControls.Forms
             Size = new Size(800, 500);
             StartPosition = FormStartPosition.CenterScreen;
 
-            var split = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 390 };
+            var split = new SplitContainer { Dock = DockStyle.Fill };
             split.Panel1.Controls.Add(new PropertyGrid { Dock = DockStyle.Fill, SelectedObject = AppSettingViewModel.Instance.Setting });
             split.Panel2.Controls.Add(new PropertyGrid { Dock = DockStyle.Fill, SelectedObject = UserAndSecuritySettingViewModel.Instance.Setting });
             SaveButton = new Button { Text = StringResources.Find("SAVE"), Dock = DockStyle.Bottom };
             SaveButton.Click += (sender, e) => Save();
             Controls.Add(split);
             Controls.Add(SaveButton);
+            Load += (sender, e) => split.SplitterDistance = split.Width / 2;
         }
 
         public Button SaveButton { get; }
