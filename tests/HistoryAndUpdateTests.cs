@@ -17,11 +17,9 @@ namespace ObdeNix.Tests
         {
             Ui.Run(() =>
             {
-                Client.ResetSettings();
                 string csv = Path.Combine(Client.Bin, VisitCustomerViewModel.FileName);
                 File.WriteAllText(csv, "51A-12345, 2026-12-13 08:00, Camera 1\n\n30F-99999,2026-12-13 09:00,Camera 2\n");
-                var form = Client.CreateBehindLicenceCheck();
-                form.Show();
+                var form = Client.ShowBehindLicenceCheck();
                 var history = Ui.Field<Button>(form, "_visitHistoryNavItemButton");
                 history.PerformClick();
                 var rows = Application.OpenForms.OfType<ListForm>().Last().ListView.Items.Cast<ListViewItem>().ToList();
@@ -39,11 +37,9 @@ namespace ObdeNix.Tests
         {
             Ui.Run(() =>
             {
-                Client.ResetSettings();
-                var form = Client.CreateBehindLicenceCheck();
-                form.Show();
+                var form = Client.ShowBehindLicenceCheck();
                 Assert.Equal("1.0.0.0", form.CurrentVersion);
-                string log = File.ReadAllText(Directory.GetFiles(Path.Combine(Client.Bin, "Logs")).OrderBy(f => f).Last());
+                string log = File.ReadAllText(Client.LogFile);
                 Assert.Contains("Supervisor app not started", log);
 
                 var updater = new AutoUpdaterApplication(form);

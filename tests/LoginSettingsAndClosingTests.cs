@@ -64,8 +64,7 @@ namespace ObdeNix.Tests
                 Assert.True(admin.HasPermission(USER_PERMISSION_ENUM.Settings_ApplicationMenu) && admin.HasPermission(USER_PERMISSION_ENUM.History_ApplicationMenu));
                 Assert.False(Security.SecuritySetting.IsForceLoginWhenStartup());
 
-                var form = Client.CreateBehindLicenceCheck();
-                form.Show();
+                var form = Client.ShowBehindLicenceCheck();
                 Ui.Field<Button>(form, "_settingNavItemButton").PerformClick();
                 var settingForm = Application.OpenForms.OfType<SettingForm>().Single(f => f.Visible);
                 AppSettingViewModel.Instance.Setting.IsVMS = true;
@@ -91,9 +90,9 @@ namespace ObdeNix.Tests
                 var form = Client.CreateBehindLicenceCheck();
                 form.Show();
                 var close = Ui.Field<Button>(form, "closeWindowButton");
-                Dialogs.Answer(close.PerformClick, Dialogs.Enter("8"));
-                Dialogs.Answer(close.PerformClick, Dialogs.Cancel);
-                Dialogs.Answer(close.PerformClick, Dialogs.Enter("9"), Dialogs.Cancel);
+                Assert.Equal(new[] { "Exit password" }, Dialogs.Answer(close.PerformClick, Dialogs.Enter("8")));
+                Assert.Equal(new[] { "Exit password" }, Dialogs.Answer(close.PerformClick, Dialogs.Cancel));
+                Assert.Equal(2, Dialogs.Answer(close.PerformClick, Dialogs.Enter("9"), Dialogs.Cancel).Count);
                 Assert.True(form.Visible);
                 Assert.False(File.Exists(AppSettingViewModel.Instance.FilePath));
                 Assert.False(Engine.IsStopped);
@@ -104,7 +103,7 @@ namespace ObdeNix.Tests
                 Assert.True(File.Exists(AppSettingViewModel.Instance.FilePath));
                 Ui.DoEvents(500);
                 Assert.True(Engine.IsStopped);
-                string log = File.ReadAllText(Directory.GetFiles(Path.Combine(Client.Bin, "Logs")).OrderBy(f => f).Last());
+                string log = File.ReadAllText(Client.LogFile);
                 Assert.Contains("Người dùng đóng app", log);
                 Assert.Contains("Exit: UserClosing", log);
                 Client.ResetSettings();
@@ -116,13 +115,11 @@ namespace ObdeNix.Tests
         {
             Ui.Run(() =>
             {
-                Client.ResetSettings();
-                var form = Client.CreateBehindLicenceCheck();
-                form.Show();
+                var form = Client.ShowBehindLicenceCheck();
                 Global.WriteLog("marker " + Guid.NewGuid());
                 Client.PressKey(form, Keys.Control | Keys.Alt | Keys.Y);
                 var logForm = Application.OpenForms.OfType<ListForm>().Last();
-                Assert.EndsWith(File.ReadAllLines(Directory.GetFiles(Path.Combine(Client.Bin, "Logs")).OrderBy(f => f).Last()).Last(),
+                Assert.EndsWith(File.ReadAllLines(Client.LogFile).Last(),
                     logForm.ListView.Items.Cast<ListViewItem>().Last().Text);
                 logForm.Close();
 

@@ -1,5 +1,6 @@
 using ObdeNix.ALPR.Interface;
 using ObdeNix.ALPR.UserControls.Base;
+using ObdeNix.ALPR.UserControls.Models.Setting;
 using ObdeNix.ALPR.UserControls.ViewModels.ALPR;
 using ObdeNix.ALPR.UserControls.ViewModels.Common;
 using ObdeNix.ALPR.UserControls.ViewModels.Playback;
@@ -176,6 +177,25 @@ namespace ObdeNix.Tests
             Ui.Call(form, "AssignEventHandler");
             return form;
         }
+
+        /// <summary>
+        /// Shows a client window built past the licence check over the default settings, changed by
+        /// the given action and saved.
+        /// </summary>
+        public static MainForm ShowBehindLicenceCheck(Action<AppSetting> change = null)
+        {
+            ResetSettings();
+            if (change != null)
+            {
+                change(AppSettingViewModel.Instance.Setting);
+                AppSettingViewModel.Instance.SaveSettingForce();
+            }
+            var form = CreateBehindLicenceCheck();
+            form.Show();
+            return form;
+        }
+
+        public static string LogFile => Directory.GetFiles(Path.Combine(Bin, "Logs")).OrderBy(file => file).Last();
 
         public static void PressKey(Form form, Keys keyData)
         {

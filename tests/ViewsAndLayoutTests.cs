@@ -19,16 +19,6 @@ namespace ObdeNix.Tests
     {
         static ViewUserControl AlprView => ALPRViewModel.Instance.GetViewUserControl();
 
-        static ObdeNix.ALPR.Interface.MainForm ShowClient(Action<ObdeNix.ALPR.UserControls.Models.Setting.AppSetting> setting = null)
-        {
-            Client.ResetSettings();
-            setting?.Invoke(AppSettingViewModel.Instance.Setting);
-            AppSettingViewModel.Instance.SaveSettingForce();
-            var form = Client.CreateBehindLicenceCheck();
-            form.Show();
-            return form;
-        }
-
         [Fact]
         public void AlprAndPlaybackItemsSwitchTheMainViewAndKeepBoth()
         {
@@ -36,7 +26,7 @@ namespace ObdeNix.Tests
             {
                 string records = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
                 File.WriteAllText(Path.Combine(records, "cam1.mp4"), "video");
-                var form = ShowClient(setting => { setting.RecordFolder = records; setting.IsVMS = true; });
+                var form = Client.ShowBehindLicenceCheck(setting => { setting.RecordFolder = records; setting.IsVMS = true; });
                 var alpr = Ui.Field<NavItemButton>(form, "_alprNavItemButton");
                 var playback = Ui.Field<NavItemButton>(form, "_playbackNavItemButton");
                 var mainContent = Ui.Field<Panel>(form, "mainContentPanel");
@@ -58,7 +48,7 @@ namespace ObdeNix.Tests
                 Assert.Equal(2, mainContent.Controls.Count);
                 Assert.Same(AlprView, mainContent.Controls[0]);
 
-                form = ShowClient(setting => setting.IsParking = true);
+                form = Client.ShowBehindLicenceCheck(setting => setting.IsParking = true);
                 Assert.Equal("Parking", Ui.Field<NavItemButton>(form, "_alprNavItemButton").Content);
                 Assert.Null(Ui.Field<NavItemButton>(form, "_playbackNavItemButton").Parent);
                 Client.ResetSettings();
@@ -70,7 +60,7 @@ namespace ObdeNix.Tests
         {
             Ui.Run(() =>
             {
-                var form = ShowClient();
+                var form = Client.ShowBehindLicenceCheck();
                 var division = Ui.Field<DivisionButton>(form, "_divisionButton");
                 Action<DIVISION_ENUM> pick = item =>
                 {
@@ -112,7 +102,7 @@ namespace ObdeNix.Tests
         {
             Ui.Run(() =>
             {
-                var form = ShowClient();
+                var form = Client.ShowBehindLicenceCheck();
                 var header = Ui.Field<Panel>(form, "headerContainerPanel");
                 Ui.Field<Button>(form, "_fullScreenButton").PerformClick();
                 Assert.False(header.Visible);
@@ -130,10 +120,10 @@ namespace ObdeNix.Tests
         {
             Ui.Run(() =>
             {
-                var form = ShowClient();
+                var form = Client.ShowBehindLicenceCheck();
                 Assert.False(Ui.Field<Button>(form, "_searchCameraButton").Parent.Parent.Visible);
 
-                form = ShowClient(setting => setting.IsVMS = true);
+                form = Client.ShowBehindLicenceCheck(setting => setting.IsVMS = true);
                 var search = Ui.Field<Button>(form, "_searchCameraButton");
                 Assert.True(search.Parent.Parent.Visible);
                 ALPRViewModel.Instance.UpdateDivisionView(DIVISION_ENUM.D2X2);
@@ -150,7 +140,7 @@ namespace ObdeNix.Tests
         {
             Ui.Run(() =>
             {
-                var form = ShowClient();
+                var form = Client.ShowBehindLicenceCheck();
                 var cell = AlprView.Cells[0];
                 Ui.Call(form, "minimizeWindowButton_Click", form, EventArgs.Empty);
                 Assert.True(Engine.IsRenderPaused);
