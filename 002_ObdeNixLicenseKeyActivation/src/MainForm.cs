@@ -222,7 +222,7 @@ namespace ObdeNix.LicenseKey.Activation
                 myArguments.AppType.ToString(),
                 EscapeArgument(licenseKey),
                 EscapeArgument(decryptedLicenseKeyString),
-                isALPRFeature ? "n" : defaultActivationLicenseUrl,
+                isALPRFeature ? "n" : GetLicenseApiUrl(Settings.Default.ActivationLicenseUrl, defaultActivationLicenseUrl),
                 (int)StringResources.CurLang,                
                 EscapeArgument(myArguments.ProcessName),
                 ProcessHelper.GetCurrentProcessName());
@@ -388,7 +388,7 @@ namespace ObdeNix.LicenseKey.Activation
 
         private bool CheckLicenseKey(string licenseKey)
         {
-            HttpRequestResult result = HttpController.SendPostRequest(defaultCheckLicenseUrl, new { licenseKey = licenseKey }, 
+            HttpRequestResult result = HttpController.SendPostRequest(GetLicenseApiUrl(Settings.Default.CheckLicenseUrl, defaultCheckLicenseUrl), new { licenseKey = licenseKey }, 
                                                             httpMethod: null,
                                                             requestTimeout: 10000,
                                                             ignoreCheckCTL: false,
@@ -398,6 +398,14 @@ namespace ObdeNix.LicenseKey.Activation
                                                             authType: HTTP_AUTH_TYPE.AUTH_TYPE_1,
                                                             isValidatedMasterData: true);
             return result.Result == RESULT_ENUM.SUCCESS;
+        }
+
+        /// <summary>
+        /// The licence server's address from the settings (App.config), else the default one.
+        /// </summary>
+        private static string GetLicenseApiUrl(string settingUrl, string defaultUrl)
+        {
+            return string.IsNullOrWhiteSpace(settingUrl) ? defaultUrl : settingUrl;
         }
 
         private void enButton_Click(object sender, EventArgs e)

@@ -12,5 +12,21 @@ namespace ObdeNix.LicenseKey.Activation.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string CheckLicenseUrl {
+            get {
+                return ((string)(this["CheckLicenseUrl"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string ActivationLicenseUrl {
+            get {
+                return ((string)(this["ActivationLicenseUrl"]));
+            }
+        }
     }
 }
