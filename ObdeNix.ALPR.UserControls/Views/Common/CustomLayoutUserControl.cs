@@ -11,24 +11,24 @@ namespace ObdeNix.ALPR.UserControls.Views.Common
     public class CustomLayoutUserControl : UserControl
     {
         const int maxCount = 8;
+        private readonly NumericUpDown _rowsUpDown;
+        private readonly NumericUpDown _columnsUpDown;
 
         public CustomLayoutUserControl(CustomLayoutModel layout)
         {
             CustomLayoutModel = layout;
-            RowsUpDown = new NumericUpDown { Minimum = 1, Maximum = maxCount, Value = layout.Rows };
-            ColumnsUpDown = new NumericUpDown { Minimum = 1, Maximum = maxCount, Value = layout.Columns };
-            var table = new TableLayoutPanel { ColumnCount = 2, Dock = DockStyle.Fill, Padding = new Padding(8) };
+            _rowsUpDown = new NumericUpDown { Minimum = 1, Maximum = maxCount, Value = layout.Rows };
+            _columnsUpDown = new NumericUpDown { Minimum = 1, Maximum = maxCount, Value = layout.Columns };
+            var table = new TableLayoutPanel { ColumnCount = 2, AutoSize = true, Padding = new Padding(8) };
             table.Controls.Add(new Label { Text = StringResources.Find("ROWS"), AutoSize = true }, 0, 0);
-            table.Controls.Add(RowsUpDown, 1, 0);
+            table.Controls.Add(_rowsUpDown, 1, 0);
             table.Controls.Add(new Label { Text = StringResources.Find("COLUMNS"), AutoSize = true }, 0, 1);
-            table.Controls.Add(ColumnsUpDown, 1, 1);
+            table.Controls.Add(_columnsUpDown, 1, 1);
             Controls.Add(table);
-            Size = new System.Drawing.Size(260, 70);
+            AutoSize = true;
         }
 
         public CustomLayoutModel CustomLayoutModel { get; private set; }
-        public NumericUpDown RowsUpDown { get; }
-        public NumericUpDown ColumnsUpDown { get; }
 
         /// <summary>
         /// OK takes the new rows and columns into CustomLayoutModel; Cancel changes nothing.
@@ -42,7 +42,7 @@ namespace ObdeNix.ALPR.UserControls.Views.Common
                     return false;
                 }
             }
-            CustomLayoutModel = new CustomLayoutModel { Rows = (int)RowsUpDown.Value, Columns = (int)ColumnsUpDown.Value };
+            CustomLayoutModel = new CustomLayoutModel { Rows = (int)_rowsUpDown.Value, Columns = (int)_columnsUpDown.Value };
             return true;
         }
     }
