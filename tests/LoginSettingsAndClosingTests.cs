@@ -97,8 +97,8 @@ namespace ObdeNix.Tests
                 Assert.False(File.Exists(AppSettingViewModel.Instance.FilePath));
                 Assert.False(Engine.IsStopped);
 
-                var seen = Dialogs.Answer(close.PerformClick, Dialogs.Enter("9"), Dialogs.Yes, Dialogs.Enter("9"));
-                Assert.Equal(new[] { "Exit password", "Do you want to close the application?", "Exit password" }, seen);
+                var seen = Dialogs.Answer(close.PerformClick, Dialogs.Enter("9"), Dialogs.Yes);
+                Assert.Equal(new[] { "Exit password", "Do you want to close the application?" }, seen);
                 Assert.True(form.IsDisposed);
                 Assert.True(File.Exists(AppSettingViewModel.Instance.FilePath));
                 Ui.DoEvents(500);

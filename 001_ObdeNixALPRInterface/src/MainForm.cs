@@ -46,6 +46,7 @@ namespace ObdeNix.ALPR.Interface
             get { return _autoUpdater.CurrentVersion; }
         }
         private bool _fullScreenMode = false; 
+        private bool _exitConfirmed = false;
         #endregion
 
         #region constructors
@@ -484,11 +485,12 @@ namespace ObdeNix.ALPR.Interface
                     return;
             }
 
-            // The thread is paused and settings are saved before Close, so both happen even though
-            // FormClosing may still cancel.
+            // The thread is paused and settings are saved before Close. FormClosing then closes
+            // without asking for the exit password again.
             Global.SetPauseCPlusPlusThread(true);
             AppSettingViewModel.Instance.SaveSettingForce();
             Global.WriteLog("Người dùng đóng app");
+            _exitConfirmed = true;
             Close();
         }
         private void VisibleToolbarButton(bool visible)
@@ -568,7 +570,8 @@ namespace ObdeNix.ALPR.Interface
         /// </summary>
         private async void MainForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (e.CloseReason == CloseReason.UserClosing)
+            // The close button has already asked for the exit password, so it is not asked twice.
+            if (e.CloseReason == CloseReason.UserClosing && !_exitConfirmed)
             {
                 if (!Global.CheckPassWhenExit())
                 {
