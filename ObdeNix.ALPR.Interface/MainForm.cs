@@ -123,7 +123,7 @@ namespace ObdeNix.ALPR.Interface
             _loginNameButton = new CustomControls.FormControls.IconTextButton();
             // The user name is read from the current login at build time. UpdateWhenLogged
             // refreshes it after each login.
-            _loginNameButton.Text = ObdeNix.Common.Internationalization.StringResources.Find("LOGIN_NAME") + " " + LoginViewModel.Instance.CurrentUserLogin.Name;
+            _loginNameButton.Text = StringResources.Find("LOGIN_NAME") + " " + LoginViewModel.Instance.CurrentUserLogin.Name;
             headerContainerPanel.Controls.Add(_loginNameButton);
 
             headerContainerPanel.Controls.Add(minimizeWindowButton);
@@ -135,13 +135,13 @@ namespace ObdeNix.ALPR.Interface
         {
             _settingNavItemButton = new CustomControls.FormControls.NavItemButton();
             _settingNavItemButton.Dock = DockStyle.Left;
-            _settingNavItemButton.Content = ObdeNix.Common.Internationalization.StringResources.Find("SETTING");
+            _settingNavItemButton.Content = StringResources.Find("SETTING");
             _settingNavItemButton.Width = 100;
             navContainerPanel.Controls.Add(_settingNavItemButton);
 
             _visitHistoryNavItemButton = new CustomControls.FormControls.NavItemButton();
             _visitHistoryNavItemButton.Dock = DockStyle.Left;
-            _visitHistoryNavItemButton.Content = ObdeNix.Common.Internationalization.StringResources.Find("HISTORY");
+            _visitHistoryNavItemButton.Content = StringResources.Find("HISTORY");
             _visitHistoryNavItemButton.Width = 100;
             // The button is always created and given a handler, but it is only placed in the nav
             // bar when LPR is supported.
@@ -152,7 +152,7 @@ namespace ObdeNix.ALPR.Interface
 
             _playbackNavItemButton = new CustomControls.FormControls.NavItemButton();
             _playbackNavItemButton.Dock = DockStyle.Left;
-            _playbackNavItemButton.Content = ObdeNix.Common.Internationalization.StringResources.Find("PLAYBACK");
+            _playbackNavItemButton.Content = StringResources.Find("PLAYBACK");
             _playbackNavItemButton.Width = 100;
             // Playback stays disabled until UpdateAllWhenFormLoaded enables it after the first
             // successful login or auto-start.
@@ -166,7 +166,7 @@ namespace ObdeNix.ALPR.Interface
             _alprNavItemButton.Dock = DockStyle.Left;
             // Parking mode takes precedence over VMS. VMS shows the live label, and anything else
             // shows the ALPR label.
-            _alprNavItemButton.Content = (Global.IsParking ? ObdeNix.Common.Internationalization.StringResources.Find("PARKING_MODE") : (ObdeNix.Common.Internationalization.StringResources.Find(Global.IsVMS ? "LIVE_MODE" : "ALPR_MODE")));
+            _alprNavItemButton.Content = (Global.IsParking ? StringResources.Find("PARKING_MODE") : (StringResources.Find(Global.IsVMS ? "LIVE_MODE" : "ALPR_MODE")));
             _alprNavItemButton.Width = 80;
             navContainerPanel.Controls.Add(_alprNavItemButton);
 
@@ -193,14 +193,14 @@ namespace ObdeNix.ALPR.Interface
             searchCameraButtonParent.Margin = new Padding(0);
             searchCameraButtonParent.Padding = new Padding(3);
 
-            var _searchCameraButtonCover = new Panel();
-            _searchCameraButtonCover.Dock = DockStyle.Fill;
+            var searchCameraButtonCover = new Panel();
+            searchCameraButtonCover.Dock = DockStyle.Fill;
             // The cover panel borrows the division button's colour and border so the three toolbar
             // buttons look alike. _divisionButton must therefore be built first.
-            _searchCameraButtonCover.BackColor = _divisionButton.BackColor;
-            _searchCameraButtonCover.Padding = new Padding(3);
+            searchCameraButtonCover.BackColor = _divisionButton.BackColor;
+            searchCameraButtonCover.Padding = new Padding(3);
 
-            searchCameraButtonParent.Controls.Add(_searchCameraButtonCover);
+            searchCameraButtonParent.Controls.Add(searchCameraButtonCover);
 
             _searchCameraButton = new CustomControls.FormControls.NoFocusCueButton();
             _searchCameraButton.Dock = DockStyle.Fill;
@@ -209,22 +209,22 @@ namespace ObdeNix.ALPR.Interface
             _searchCameraButton.FlatStyle = FlatStyle.Flat;
             _searchCameraButton.FlatAppearance.BorderSize = 2;
             _searchCameraButton.FlatAppearance.BorderColor = _divisionButton.BorderColor.Color;
-            _searchCameraButtonCover.Controls.Add(_searchCameraButton);
+            searchCameraButtonCover.Controls.Add(_searchCameraButton);
 
             navContainerPanel.Controls.Add(searchCameraButtonParent);
 
-            var fullScreemButtonParent = new Panel();
-            fullScreemButtonParent.Dock = DockStyle.Right;
-            fullScreemButtonParent.Width = 38;
-            fullScreemButtonParent.Margin = new Padding(0);
-            fullScreemButtonParent.Padding = new Padding(3);
+            var fullScreenButtonParent = new Panel();
+            fullScreenButtonParent.Dock = DockStyle.Right;
+            fullScreenButtonParent.Width = 38;
+            fullScreenButtonParent.Margin = new Padding(0);
+            fullScreenButtonParent.Padding = new Padding(3);
 
-            var _fullScreenButtonCover = new Panel();
-            _fullScreenButtonCover.Dock = DockStyle.Fill;
-            _fullScreenButtonCover.BackColor = _divisionButton.BackColor;
-            _fullScreenButtonCover.Padding = new Padding(3);
+            var fullScreenButtonCover = new Panel();
+            fullScreenButtonCover.Dock = DockStyle.Fill;
+            fullScreenButtonCover.BackColor = _divisionButton.BackColor;
+            fullScreenButtonCover.Padding = new Padding(3);
 
-            fullScreemButtonParent.Controls.Add(_fullScreenButtonCover);
+            fullScreenButtonParent.Controls.Add(fullScreenButtonCover);
 
             _fullScreenButton = new CustomControls.FormControls.NoFocusCueButton();
             _fullScreenButton.Dock = DockStyle.Fill;
@@ -233,9 +233,9 @@ namespace ObdeNix.ALPR.Interface
             _fullScreenButton.FlatStyle = FlatStyle.Flat;
             _fullScreenButton.FlatAppearance.BorderSize = 2;
             _fullScreenButton.FlatAppearance.BorderColor = _divisionButton.BorderColor.Color;
-            _fullScreenButtonCover.Controls.Add(_fullScreenButton);
+            fullScreenButtonCover.Controls.Add(_fullScreenButton);
 
-            navContainerPanel.Controls.Add(fullScreemButtonParent);
+            navContainerPanel.Controls.Add(fullScreenButtonParent);
         }
         private void AssignEventHandler()
         {
@@ -278,7 +278,7 @@ namespace ObdeNix.ALPR.Interface
         }
         #endregion
 
-        #region proprties
+        #region properties
         public Form FormControl
         {
             get { return this; }
@@ -359,7 +359,7 @@ namespace ObdeNix.ALPR.Interface
         {
             try
             { 
-                BeginInvoke(new Action(callback));
+                BeginInvoke(callback);
             }
             catch { }
         }
@@ -373,7 +373,7 @@ namespace ObdeNix.ALPR.Interface
             {
                 try
                 {
-                    Invoke(new Action(callback));
+                    Invoke(callback);
                 }
                 catch { }
             }
@@ -403,7 +403,7 @@ namespace ObdeNix.ALPR.Interface
             _autoUpdater.CheckForUpdateProc();
         }
 
-        public System.Drawing.Rectangle GetScreenSize()
+        public Rectangle GetScreenSize()
         {
             return Screen.FromControl(this).Bounds;
         }
@@ -417,7 +417,7 @@ namespace ObdeNix.ALPR.Interface
         #region event handler
         private void UpdateWhenLogged()
         {
-            _loginNameButton.Text = ObdeNix.Common.Internationalization.StringResources.Find("LOGIN_NAME") + " " + LoginViewModel.Instance.CurrentUserLogin.Name;
+            _loginNameButton.Text = StringResources.Find("LOGIN_NAME") + " " + LoginViewModel.Instance.CurrentUserLogin.Name;
             _visitHistoryNavItemButton.Visible = LoginViewModel.Instance.CurrentUserLogin.HasPermission(USER_PERMISSION_ENUM.History_ApplicationMenu);
             _settingNavItemButton.Visible = LoginViewModel.Instance.CurrentUserLogin.HasPermission(USER_PERMISSION_ENUM.Settings_ApplicationMenu);
         }
@@ -686,9 +686,9 @@ namespace ObdeNix.ALPR.Interface
         {
             // Opens a modeless picker at the cursor position. The chosen division arrives later
             // through the callback.
-            var frminput = new DivisionBoxForm(Cursor.Position, _divisionButton.Division, DivisionBoxWindow_DivisionChanged,
+            var divisionBoxForm = new DivisionBoxForm(Cursor.Position, _divisionButton.Division, DivisionBoxWindow_DivisionChanged,
                 null, false);
-            frminput.Show();
+            divisionBoxForm.Show();
         }
         private void DivisionBoxWindow_DivisionChanged(DIVISION_ENUM division)
         {

@@ -41,7 +41,7 @@ namespace ObdeNix.LicenseKey.Activation
             catch(Exception ex)
             {
                 MessageBox.Show(ex.Message);
-                Load += new EventHandler(MainForm_ExitLoad);
+                Load += MainForm_ExitLoad;
             }
         }
 
